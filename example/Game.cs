@@ -125,11 +125,12 @@ public class RebuildClip : MonoBehaviour
 
     void Update()
     {
-        if (destroyed && !GetComponent<Animator>().GetBool("Destruido"))
+        bool now = GetComponent<Animator>().GetBool("Destruido");
+        if (destroyed && !now)
         {
             StartCoroutine(Play(GetComponent<AnimationStatus>()));
         }
-        destroyed = GetComponent<Animator>().GetBool("Destruido");
+        destroyed = now;
     }
 
     IEnumerator Play(AnimationStatus status)
