@@ -86,7 +86,7 @@ public class Component
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-    public T[] GetComponentsInParent<T>() => gameObject.components.OfType<T>().Concat(transform.parent?.GetComponentsInParent<T>() ?? new T[0]).ToArray();
+    public T GetComponentInParent<T>() where T : Component => GetComponent<T>() ?? transform.parent?.GetComponentInParent<T>();
 }
 
 public class Transform : Component
@@ -163,7 +163,7 @@ public static class Physics
     // Rays look straight down: the topmost box of an active object under the ray is hit.
     public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
     {
-        var box = PlayerLoop.All<BoxCollider>().Where(b => b.gameObject.activeSelf && b.Below(ray.origin) && ray.origin.y - b.top <= maxDistance).OrderByDescending(b => b.top).FirstOrDefault();
+        var box = PlayerLoop.All<BoxCollider>().Where(b => b.gameObject.activeSelf && b.Below(ray.origin)).OrderByDescending(b => b.top).FirstOrDefault();
         hitInfo = new RaycastHit { transform = box?.transform };
         return box != null;
     }

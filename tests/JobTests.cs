@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // One class: the engine's state is static, so these never run in parallel.
@@ -61,6 +62,8 @@ public class JobTests
         var building = FirstLoss();
         var player = Game.Player.transform.position;
         Game.Click(50, 50);
+        new GameObject("Ground").AddComponent<BoxCollider>().size = new Vector3(9, 0, 9);
+        Game.Click(0, 0);
         Game.Wait(0.5f);
         Assert.Equal(player, Game.Player.transform.position);
 

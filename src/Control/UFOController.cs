@@ -39,7 +39,7 @@ public class UFOController : MonoBehaviour
         if (Physics.Raycast(ray, out hit, 1000f))
         {
             target = hit.transform;
-            ScTarget = target.GetComponentsInParent<Building>()[0];
+            ScTarget = target.GetComponentInParent<Building>();
             targetPosition = new Vector3(target.position.x, GoodY, target.position.z);
         }
     }
